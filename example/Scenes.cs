@@ -7,6 +7,7 @@ public static partial class Scenes
     {
         Engine.AddScene("Splash", Splash);
         Engine.AddScene("Menu", Menu);
+        Engine.AddScene("Level1", Level1);
     }
 
     static void Splash()

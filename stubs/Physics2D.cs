@@ -77,8 +77,13 @@ namespace UnityEngine
         public float gravityScale = 1;
         public RigidbodyConstraints2D constraints;
 
-        /// <summary>With a moment of inertia of 1.</summary>
-        public void AddTorque(float torque) => angularVelocity += torque * Time.deltaTime * 180 / (float)Math.PI;
+        /// <summary>Mass 1; the moment of inertia is its box's around the object's position (1 without a box).</summary>
+        public void AddTorque(float torque)
+        {
+            var box = GetComponent<Collider2D>();
+            float inertia = box == null ? 1 : (box.size.x * box.size.x + box.size.y * box.size.y) / 12 + box.offset.x * box.offset.x + box.offset.y * box.offset.y;
+            angularVelocity += torque / inertia * Time.deltaTime * 180 / (float)Math.PI;
+        }
 
         internal void Step(float dt)
         {
@@ -104,7 +109,10 @@ namespace UnityEngine
             Move(1, velocity.y * dt, true);
         }
 
-        /// <summary>Moves along one axis (0: x, 1: y), then steps back out of every solid box it entered.</summary>
+        /// <summary>
+        /// Moves along one axis (0: x, 1: y), then steps back out of every solid box it entered; a box
+        /// entered less deeply in y than in x is left to the y move.
+        /// </summary>
         void Move(int axis, float distance, bool push)
         {
             var p = transform.position;
@@ -134,7 +142,7 @@ namespace UnityEngine
         static float Shift(Collider2D me, Collider2D other, int axis)
         {
             var (x, y) = me.Overlap(other);
-            if (x <= 1e-4f || y <= 1e-4f) return 0;
+            if (x <= 1e-4f || y <= 1e-4f || (axis == 0 && y < x)) return 0;
             float depth = axis == 0 ? x : y;
             float mine = axis == 0 ? me.center.x : me.center.y, theirs = axis == 0 ? other.center.x : other.center.y;
             return mine >= theirs ? depth : -depth;
