@@ -169,6 +169,12 @@ public static partial class Scenes
         swinging.rb = swing.AddComponent<Rigidbody2D>();
         swinging.swooshSound = Source(swing);
         swinging.swooshSound.clip = Clip("swoosh");
+
+        // The chest, and the coins after it that end the game.
+        var chest = Obj("Chest", 126, 0.5f);
+        Box(chest, 1, 1, true);
+        chest.AddComponent<Chest>().Set("coinsToCollect", 3);
+        foreach (var x in new[] { 129, 131, 133 }) Box(Obj("ChestCoin" + x, x, 0.5f, "GoldCoin"), 0.5f, 0.5f, true);
     }
 
     static GameObject Obj(string name, float x, float y, string tag = "Untagged", GameObject parent = null)
@@ -204,12 +210,7 @@ public static partial class Scenes
     static AudioSource Source(GameObject g) => g.AddComponent<AudioSource>();
     static AudioClip Clip(string name) => new AudioClip(name, 0.5f);
 
-    static TextMeshProUGUI Text(string name, GameObject parent)
-    {
-        var text = Obj(name, 0, 0, parent: parent).AddComponent<TextMeshProUGUI>();
-        text.text = "0";
-        return text;
-    }
+    static TextMeshProUGUI Text(string name, GameObject parent) => Obj(name, 0, 0, parent: parent).AddComponent<TextMeshProUGUI>();
 
     static GameObject Button(string name, GameObject parent)
     {
