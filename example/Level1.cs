@@ -132,7 +132,7 @@ public static partial class Scenes
         var wheelController = Obj("WheelController", 74, 3).AddComponent<WheelController>();
         wheelController.wheel = wheel;
         wheelController.globalAudioSource = Source(wheel);
-        wheelController.globalAudioSource.clip = Clip("wheel");
+        wheelController.globalAudioSource.clip = Clip("wheel", 2);
         var wheelTrigger = Obj("WheelTrigger", 74, 1);
         Box(wheelTrigger, 2, 2, true);
         wheelTrigger.AddComponent<RotateWheel>().wheelController = wheelController;
@@ -208,7 +208,7 @@ public static partial class Scenes
     }
 
     static AudioSource Source(GameObject g) => g.AddComponent<AudioSource>();
-    static AudioClip Clip(string name) => new AudioClip(name, 0.5f);
+    static AudioClip Clip(string name, float length = 0.5f) => new AudioClip(name, length);
 
     static TextMeshProUGUI Text(string name, GameObject parent) => Obj(name, 0, 0, parent: parent).AddComponent<TextMeshProUGUI>();
 

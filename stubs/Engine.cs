@@ -34,9 +34,10 @@ namespace UnityEngine
 
         public static void AddScene(string name, Action build) => scenes[name] = build;
 
-        /// <summary>Replaces every object with what the named scene's builder makes, now.</summary>
+        /// <summary>Replaces every object with what the named scene's builder makes, now; a run that had quit goes on.</summary>
         public static void Load(string name)
         {
+            Quit = false;
             foreach (var g in objects) Kill(g);
             objects.Clear();
             coroutines.Clear();

@@ -4,10 +4,10 @@ using Xunit;
 public class MenuTests : Play
 {
     [Fact]
-    public void SplashFadesThenAnyKeyLoadsMenuWhoseLevelClickLoadsLevel1()
+    public void SplashFadesOutThenAnyKeyLoadsMenu()
     {
         Engine.Load("Splash");
-        var image = GameObject.Find("SplashImage").GetComponent<SpriteRenderer>();
+        var image = Find("SplashImage").GetComponent<SpriteRenderer>();
         Input("75");
         Assert.InRange(image.color.a, 0.45f, 0.55f);
         Input("1 Space", "80");
@@ -15,7 +15,13 @@ public class MenuTests : Play
         Assert.Contains("PressAnyKey shown", Printed());
         Input("1 Space");
         Assert.Equal("Menu", Engine.ActiveScene);
-        Input("click Level1");
-        Assert.Contains("scene Level1", Printed());
+    }
+
+    [Fact]
+    public void ClickOnTheLevelLoadsLevel1()
+    {
+        Engine.Load("Menu");
+        Input("5", "click Level1");
+        Assert.Equal("Level1", Engine.ActiveScene);
     }
 }

@@ -28,4 +28,14 @@ public abstract class Play
     {
         foreach (var line in lines) Program.Run(line);
     }
+
+    protected static void Level()
+    {
+        Engine.Load("Level1");
+        Input("1");
+    }
+
+    protected static GameObject Find(string name) => GameObject.Find(name);
+    protected static Vector3 At(string name) => Find(name).transform.position;
+    protected static void Put(string name, float x, float y = 0.5f) => Find(name).transform.position = new Vector3(x, y);
 }
