@@ -25,8 +25,11 @@ public class PlayerTests : Play
 
         Put("Player1", 28);
         Input("1", "20 W");
-        Assert.True(At("Player1").y > 1.5f);
+        float top = At("Player1").y;
+        Assert.True(top > 1.5f);
         Assert.Equal(0, body.gravityScale);
+        Input("1", "5 S");
+        Assert.True(At("Player1").y < top - 0.3f);
         Input("1", "30 D");
         Assert.Equal(2.5f, body.gravityScale);
     }

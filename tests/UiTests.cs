@@ -108,6 +108,14 @@ public class UiTests : Play
         Assert.False(GameManager.instance.EndGameReached);
     }
 
+    [Fact]
+    public void TheEndPanelsExitButtonQuits()
+    {
+        End(1, 0, 100f);
+        Input("click EndExitButton");
+        Assert.True(Engine.Quit);
+    }
+
     [Theory]
     [InlineData(85, 0, 20000f, 8500, "RankSS")]
     [InlineData(65, 0, 20000f, 6500, "RankS")]
