@@ -32,7 +32,9 @@ public class END_LEVEL : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.CompareTag("Player"))
+        // The count is reset while the players are still inside, so their exits after the teleport
+        // must not take it below 0.
+        if (other.CompareTag("Player") && playerCount > 0)
         {
             playerCount--;
         }

@@ -93,7 +93,7 @@ public class GameManager : MonoBehaviour
     {
         Time.timeScale = 1;
         PauseMenu.SetActive(false);
-        Cursor.visible = true;
+        Cursor.visible = false;
         isPaused = false;
     }
 

@@ -68,7 +68,8 @@ public class LeverInteraction : MonoBehaviour
                 // for LeverController to see them on together.
                 if (autoSwitchOff && isOn)
                 {
-                    // switch the lever off again after 0.7 seconds
+                    // switch the lever off again after 0.7 seconds, counted from this switch
+                    StopAllCoroutines();
                     StartCoroutine(SwitchOffDelay());
 
                 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -12,6 +13,7 @@ public class LiftCage_Turner : MonoBehaviour
         return isOn;
     }
     private bool playerIsNear;
+    private List<Player> playersNear = new List<Player>();
     [SerializeField] private GameObject gear;
 
     private KeyCode interactKey;//player interact key
@@ -20,6 +22,7 @@ public class LiftCage_Turner : MonoBehaviour
         if (collision.gameObject.CompareTag("Player"))
         {
             playerIsNear = true;
+            playersNear.Add(collision.gameObject.GetComponent<Player>());
             // Stores the key of the player who entered last, so the most recent arrival controls
             // the cage.
             interactKey = collision.gameObject.GetComponent<Player>().GetInteractKey;
@@ -27,10 +30,12 @@ public class LiftCage_Turner : MonoBehaviour
     }
     private void OnTriggerExit2D(Collider2D collision){
         if (collision.gameObject.CompareTag("Player")){
-                playerIsNear = false;
-                // Any player leaving clears the key and the near flag, even if another player is
-                // still inside.
-                interactKey = KeyCode.None;
+                // The key passes to the last arrival still inside, and a player who leaves while
+                // holding it stops the gear.
+                playersNear.Remove(collision.gameObject.GetComponent<Player>());
+                playerIsNear = playersNear.Count > 0;
+                interactKey = playerIsNear ? playersNear[playersNear.Count - 1].GetInteractKey : KeyCode.None;
+                isOn = false;
         }
     }
     void Update()
@@ -46,8 +51,6 @@ public class LiftCage_Turner : MonoBehaviour
                 isOn = false;
             }
         }
-        // isOn is only updated while a player is near, so leaving while the key is held keeps the
-        // gear turning.
         if (isOn){
             // One degree per frame, so the turning speed depends on the frame rate.
             gear.transform.Rotate(0, 0, 1); // Rotate the gear around the Z-axis

@@ -104,9 +104,9 @@ public class UI_Core : MonoBehaviour
         }
         if (individualScoreValues != null && individualScoreValues.Length > 0)
         {
-            // Negative scores show as 0. Digits fill from the left and spare slots get "0", so 250
-            // on four slots reads 2, 5, 0, 0.
-            string scoreStr = Mathf.Max(0, gameManager.TotalScore).ToString();
+            // Negative scores show as 0. Digits fill from the right and spare slots get "0", so 250
+            // on four slots reads 0, 2, 5, 0.
+            string scoreStr = Mathf.Max(0, gameManager.TotalScore).ToString().PadLeft(individualScoreValues.Length, '0');
 
             for (int i = 0; i < individualScoreValues.Length; i++)
             {

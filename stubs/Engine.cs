@@ -189,6 +189,11 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopAllCoroutines(MonoBehaviour owner)
+        {
+            foreach (var c in coroutines) if (c.owner == owner) c.done = true;
+        }
+
         static void Advance(Coroutine c)
         {
             try

@@ -88,6 +88,7 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
     }
 
     public sealed class Coroutine

@@ -119,6 +119,10 @@ public class LevelTests : Play
         Input("60");
         Assert.Equal(0, cage.GetFloat("Progress"));
         Assert.False(cage.GetBool("isFullyOpen"));
+        Put("Player2", 20);
+        Input("1 E", "40 D E", "120 E");
+        Assert.Equal(68, At("Player1").x, 1);
+        Assert.Equal(0, cage.GetFloat("Progress"));
     }
 
     [Fact]
@@ -167,5 +171,9 @@ public class LevelTests : Play
         Assert.True(GameObject.FindGameObjectsWithTag("Player").All(p => System.Math.Abs(p.transform.position.x - 62) < 1));
         Input("110");
         Assert.Contains("BlackScreen hidden", Printed());
+        Put("Player1", 54);
+        Put("Player2", 55.2f);
+        Input("10");
+        Assert.Contains("BlackScreen shown", Printed());
     }
 }

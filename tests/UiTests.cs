@@ -133,7 +133,7 @@ public class UiTests : Play
     [Theory]
     [InlineData(120, 0, 100f, "9999")]
     [InlineData(0, 5, 100f, "0000")]
-    [InlineData(2, 0, 100f, "3000")]
+    [InlineData(2, 0, 100f, "0300")]
     public void TheScoreShowsAsFourDigits(int coins, int deaths, float time, string digits)
     {
         End(coins, deaths, time);
