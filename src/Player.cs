@@ -53,7 +53,7 @@ public class Player : MonoBehaviour
     }
     private float moveInput; // Move the player left and right
     public static Player instance;
-    private bool hasGoldenKey1 = false;
+    private bool hasGoldenKey = false;
     //Díky geteru se hodnota nastaví v MovingPlatform skriptu
     public KeyCode GetInteractKey{
         get {return interact;}
@@ -61,7 +61,7 @@ public class Player : MonoBehaviour
     //Díky geteru se hodnota nastaví v MovingLevelEndUI skriptu
 
     public bool HasGoldenKey{
-        get{ return hasGoldenKey1;}
+        get{ return hasGoldenKey;}
     }
 
     private void Start()
@@ -202,7 +202,7 @@ public class Player : MonoBehaviour
         if (other.CompareTag("GoldenKey")){
             
             PlayPickupSound();
-            hasGoldenKey1 = true;
+            hasGoldenKey = true;
             GameManager.instance.ActivateKeyUI();
             Destroy(other.gameObject);
         }
