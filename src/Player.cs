@@ -25,7 +25,7 @@ public class Player : MonoBehaviour
     /// True while the player is not on the ladder. Horizontal input is only accepted when it is
     /// true.
     /// </summary>
-    private bool isClimbingNM; // IS not Moving
+    private bool canMoveHorizontally;
     private bool isClimbing;
     [SerializeField] private Animator animator;
     [SerializeField] private AudioSource playerAudioManager; // Reference to the Audio Manager
@@ -117,10 +117,10 @@ public class Player : MonoBehaviour
         bool isKeyRightPressed = Input.GetKey(moveRight);
         bool isKeyLeftPressed = Input.GetKey(moveLeft);
 
-        if (isKeyRightPressed && !isKeyLeftPressed && isClimbingNM){ 
+        if (isKeyRightPressed && !isKeyLeftPressed && canMoveHorizontally){ 
             moveInput = 1f;
         }
-        else if (isKeyLeftPressed && !isKeyRightPressed && isClimbingNM){
+        else if (isKeyLeftPressed && !isKeyRightPressed && canMoveHorizontally){
             moveInput = -1f;
         }
 
@@ -145,7 +145,7 @@ public class Player : MonoBehaviour
             animator.SetFloat("speed", Mathf.Abs(speed));
             animator.SetBool("isClimbing", true);
             isClimbing = true;
-            isClimbingNM = false;
+            canMoveHorizontally = false;
         }
         else if (isNearLadder && Input.GetKey(climbDown))
         {
@@ -157,7 +157,7 @@ public class Player : MonoBehaviour
             animator.SetFloat("speed", Mathf.Abs(speed));
             animator.SetBool("isClimbing", true);
             isClimbing = true;
-            isClimbingNM = false;
+            canMoveHorizontally = false;
         }
         else
         {
@@ -171,7 +171,7 @@ public class Player : MonoBehaviour
             
             // Re-enables horizontal input once neither climb key is held, even while the player is
             // still on the ladder.
-            isClimbingNM = true;
+            canMoveHorizontally = true;
             rb.velocity = new Vector2(0, rb.velocity.y);
             animator.SetFloat("speed", Mathf.Abs(0));
         }
