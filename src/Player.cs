@@ -97,9 +97,8 @@ public class Player : MonoBehaviour
             else{
                 animator.SetBool("falling", false);
                 if (wasInAir){
-                    float customVolume = 0.25f;
                     // Landing sound plays at a quarter volume.
-                    playerAudioManager.PlayOneShot(landSound, customVolume);
+                    playerAudioManager.PlayOneShot(landSound, 0.25f);
                     wasInAir = false;
                 }
             }
