@@ -52,10 +52,10 @@ public class WheelController : MonoBehaviour
     {
         wheel.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
         // JointMotor2D is a struct, so the copy is edited and then assigned back to the hinge.
-        JointMotor2D m = wheelHinge.motor;
-        m.motorSpeed = 1000f;
-        m.maxMotorTorque = 10000f;
+        JointMotor2D motor = wheelHinge.motor;
+        motor.motorSpeed = 1000f;
+        motor.maxMotorTorque = 10000f;
         wheelHinge.useMotor = true;
-        wheelHinge.motor = m;
+        wheelHinge.motor = motor;
     }
 }
